@@ -1,3 +1,4 @@
+using System;
 using gov.va.med.vbecs.Common;
 using gov.va.med.vbecs.Common.AppServices;
 
@@ -6,7 +7,7 @@ namespace VBECS.Services.Common.AppServices
     /// <summary>
     /// Process-wide singleton holding the service properties and server.
     /// </summary>
-    public class GlobalContext
+    public class GlobalContext : IGlobalContext
     {
         private static readonly object LocatorLock = new object();
         private static volatile GlobalContext _internalInstance;
@@ -16,6 +17,15 @@ namespace VBECS.Services.Common.AppServices
 
         protected GlobalContext()
         {
+            var settings = gov.va.med.vbecs.Common.AppServices.GlobalContext.Instance().AppSettingsReader;
+            ServiceProperties = new ServiceProperties
+            {
+                Name = settings.GetValue<string>("VBECS_ServiceName"),
+                Description = settings.GetValue<string>("VBECS_ServiceDescription"),
+                AccountName = settings.GetValue<string>("VBECS_ServiceAccountName"),
+                AccountPValue = settings.GetValue<string>("VBECS_ServiceAccountPValue")
+            };
+            Server = (IServer)Activator.CreateInstance(Type.GetType(settings.GetValue<string>("VBECS_Server"), true));
         }
 
         public static GlobalContext Instance()

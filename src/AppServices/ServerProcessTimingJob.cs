@@ -8,6 +8,12 @@ namespace VBECS.Services.Common.AppServices
     /// </summary>
     public class ServerProcessTimingJob : ServerProcessBaseAsync
     {
+        public ServerProcessTimingJob(string name, IEventProcessor eventProcessor)
+        {
+            Name = name;
+            EventProcessor = eventProcessor;
+        }
+
         protected override void do_start(CancellationToken token)
         {
             while (true)

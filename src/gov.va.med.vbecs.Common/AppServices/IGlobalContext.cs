@@ -1,0 +1,6 @@
+namespace gov.va.med.vbecs.Common.AppServices
+{
+    public interface IGlobalContext
+    {
+    }
+}

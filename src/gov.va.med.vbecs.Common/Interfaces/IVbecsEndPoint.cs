@@ -1,0 +1,11 @@
+using System.Net;
+
+namespace gov.va.med.vbecs.Common.Interfaces
+{
+    public interface IVbecsEndPoint
+    {
+        string Address { get; }
+
+        EndPoint GetConnectionEndPoint();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace gov.va.med.vbecs.Common.Log
+{
+    public class LoggerLocator
+    {
+        public ILogger GetLogger(Type type) => new ConsoleLogger(type);
+    }
+}
