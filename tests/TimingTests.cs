@@ -66,6 +66,18 @@ namespace VBECS.Services.Common.Tests
             Assert.True(fatal.Wait(5000));
             Assert.Equal("handler", reported.Message);
 
+            var stopping = new SynchronousServer(1);
+            var entered = new ManualResetEventSlim();
+            stopping.TimeoutElapsed += (sender, e) =>
+            {
+                entered.Set();
+                Thread.Sleep(300);
+                throw new InvalidOperationException("while stopping");
+            };
+            stopping.Start();
+            Assert.True(entered.Wait(5000));
+            stopping.Stop();
+
             var processed = new ManualResetEventSlim();
             var job = new ServerProcessTimingJob("failing", new DelegateEventProcessor(args =>
             {

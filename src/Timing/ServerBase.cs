@@ -65,11 +65,13 @@ namespace VBECS.Services.Common.Timing
                 {
                     // Cancel comes before Wait so the loop can exit; reversing them would block.
                     _tokenSource.Cancel();
-                    if (_task != null)
+                    // A fault's continuation clears _task, so the task is read once.
+                    var task = _task;
+                    if (task != null)
                     {
                         try
                         {
-                            _task.Wait();
+                            task.Wait();
                         }
                         catch (AggregateException e)
                         {
@@ -78,7 +80,7 @@ namespace VBECS.Services.Common.Timing
                             e.Handle(ex => ex is OperationCanceledException);
                         }
 
-                        _task.Dispose();
+                        task.Dispose();
                         _task = null;
                     }
                 }
