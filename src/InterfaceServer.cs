@@ -85,15 +85,15 @@ namespace VBECS.Services.Common
         /// </summary>
         protected virtual EndPoint get_endpoint()
         {
-            var vBECSEndPoint = GlobalContext.Instance().AppSettingsReader.GetValue<gov.va.med.vbecs.Common.Interfaces.IVbecsEndPoint>("VBECS_EndPoint");
+            var vbecsEndPoint = GlobalContext.Instance().AppSettingsReader.GetValue<gov.va.med.vbecs.Common.Interfaces.IVbecsEndPoint>("VBECS_EndPoint");
 
             try
             {
-                return vBECSEndPoint.GetConnectionEndPoint();
+                return vbecsEndPoint.GetConnectionEndPoint();
             }
             catch (FormatException)
             {
-                get_logger().Error($"Failed to create a server for this IP: {vBECSEndPoint.Address}");
+                get_logger().Error($"Failed to create a server for this IP: {vbecsEndPoint.Address}");
                 throw;
             }
         }
